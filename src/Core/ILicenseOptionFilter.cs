@@ -1,0 +1,10 @@
+namespace Zenlelio.WELVIREL.PiWeb.LicensingClient.Core
+{
+	/// <summary>
+	/// Decides which options a wrapped license exposes.
+	/// </summary>
+	public interface ILicenseOptionFilter
+	{
+		bool AllowOption(string option);
+	}
+}

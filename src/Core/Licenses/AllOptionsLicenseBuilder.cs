@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+
+namespace Zenlelio.WELVIREL.PiWeb.LicensingClient.Core.Licenses
+{
+  public class AllOptionsLicenseBuilder
+  {
+    #region Properties
+
+    public string Licensee { get; set; }
+
+    public string LicenseSource { get; set; }
+
+    public DateTimeOffset? ExpirationDate { get; set; }
+
+    public byte[] LicenseeImage { get; set; }
+
+    #endregion
+
+    #region Methods
+
+    public AllOptionsLicense ToLicence()
+    {
+      return new AllOptionsLicense(this);
+    }
+
+    #endregion
+
+    public List<string> LicenseFlags { get; set; } = new List<string>();
+  }
+}
