@@ -60,7 +60,7 @@ namespace Zenlelio.WELVIREL.PiWeb.LicensingClient.Infrastructure.Assembly
         if (System.IO.File.Exists(_AssemblyPath) == false)
           return null;
 
-        Assembly licenseAssembly = AppDomain.CurrentDomain.Load(_AssemblyName);
+        System.Reflection.Assembly licenseAssembly = AppDomain.CurrentDomain.Load(_AssemblyName);
 
         bool succeeded = Helper.VerifyStrongName(licenseAssembly.Location, true);
         bool tokenValid = true;
