@@ -7,7 +7,7 @@ namespace Zenlelio.WELVIREL.PiWeb.LicensingClient.Core.LicenseProviders
   public class ExcludedOptionsLicenseProvider : ILicenseProvider
   {
     #region Fields
-    public static readonly string StaticId = "SelectedOptions";
+    public static readonly string StaticId = "ExcludedOptions";
 
     private readonly HashSet<string> _OptionsSet;
     private readonly LicenseProperties _Properties;
