@@ -1,9 +1,13 @@
 using System;
 using System.IO;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using Xunit;
 using Zenlelio.WELVIREL.PiWeb.LicensingClient.Core;
 using Zenlelio.WELVIREL.PiWeb.LicensingClient.Core.Licenses;
 using Zenlelio.WELVIREL.PiWeb.LicensingClient.Infrastructure.Assembly;
+using Zenlelio.WELVIREL.PiWeb.LicensingClient.Infrastructure.Certificate;
+using Zenlelio.WELVIREL.PiWeb.LicensingClient.Infrastructure.MagicFile;
 
 namespace Zenlelio.WELVIREL.PiWeb.LicensingClient.Tests
 {
@@ -32,6 +36,37 @@ namespace Zenlelio.WELVIREL.PiWeb.LicensingClient.Tests
     {
       Assert.Null(new AssemblyBasedLicenseProvider(_TestLicensePath, "TestLicense", new byte[8]).GetLicense());
       Assert.Null(new AssemblyBasedLicenseProvider(Path.Combine(AppContext.BaseDirectory, "Missing.dll"), "TestLicense", _TestKeyToken).GetLicense());
+    }
+
+    [Fact]
+    public void MarkerFileGrantsAllOptionsWhileItExists()
+    {
+      string markerPath = Path.GetTempFileName();
+      var provider = new MagicFileBasedLicenseProvider(markerPath, new LicenseProperties("Licensee"), "marker");
+
+      Assert.True(provider.GetLicense().QueryLicenseOption("any"));
+      File.Delete(markerPath);
+      Assert.Null(provider.GetLicense());
+    }
+
+    [Fact]
+    public void CertificateProviderReturnsTheFirstLicenceItsEvaluatorMakes()
+    {
+      using RSA key = RSA.Create(2048);
+      using X509Certificate2 certificate = new CertificateRequest("CN=Certificate Licensee", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
+        .CreateSelfSigned(DateTimeOffset.Now, DateTimeOffset.Now.AddDays(1));
+      var evaluator = new Evaluator(source => source.Source == "unknown" ? null : new AllOptionsLicenseBuilder
+      {
+        Licensee = source.Certificate.GetNameInfo(X509NameType.SimpleName, false),
+        LicenseSource = source.Source,
+      }.ToLicence());
+      var finder = new Finder(new CertificateSource("unknown", certificate), new CertificateSource("store", certificate), new CertificateSource("file", certificate));
+
+      ILicense license = new CertificateBasedLicenseProvider(finder, evaluator).GetLicense();
+
+      Assert.Equal("store", license.LicenseSource);
+      Assert.Equal("Certificate Licensee", license.Licensee);
+      Assert.Null(new CertificateBasedLicenseProvider(new Finder(new CertificateSource("unknown", certificate)), evaluator).GetLicense());
     }
   }
 }

@@ -2,6 +2,7 @@ using System;
 using Xunit;
 using Zenlelio.WELVIREL.PiWeb.LicensingClient.Core;
 using Zenlelio.WELVIREL.PiWeb.LicensingClient.Core.LicenseProviders;
+using Zenlelio.WELVIREL.PiWeb.LicensingClient.Core.Licenses;
 
 namespace Zenlelio.WELVIREL.PiWeb.LicensingClient.Tests
 {
@@ -30,6 +31,38 @@ namespace Zenlelio.WELVIREL.PiWeb.LicensingClient.Tests
       Assert.Equal("selected", selected.LicenseSource);
       Assert.Equal(_Expiry, selected.ExpirationDate);
       Assert.Equal(new byte[] { 7 }, selected.LicenseeImage);
+    }
+
+    [Fact]
+    public void MissingPropertiesSourceOrLicenseeThrow()
+    {
+      Assert.Throws<ArgumentNullException>(() => new AllOptionsLicenseProvider(null, "source"));
+      Assert.Throws<ArgumentNullException>(() => new NoOptionsLicenseProvider(_Properties, null));
+      Assert.Throws<InvalidOperationException>(() => new SelectedOptionsLicenceBuilder { LicenseSource = "source" }.ToLicence());
+      Assert.Throws<InvalidOperationException>(() => new ExcludedOptionsLicenceBuilder { Licensee = "Licensee" }.ToLicence());
+    }
+
+    [Fact]
+    public void BundleJoinsTheSubLicences()
+    {
+      var repository = new Repository();
+      ILicense bundle = new LicenseBundleProvider(new ILicenseProvider[]
+      {
+        new NeverLicenseProvider(),
+        new SelectedOptionsLicenseProvider(new[] { "a" }, _Properties, "selected"),
+        new CountingProvider(() => new FloatingLicense(repository, _Properties, "floating")),
+      }, _Properties, "bundle").GetLicense();
+
+      Assert.True(bundle.HasLicenseOption("a"));
+      Assert.False(bundle.HasLicenseOption("b"));
+      Assert.True(bundle.QueryLicenseOption("b"));
+      Assert.False(bundle.QueryLicenseOption("denied"));
+
+      bundle.Dispose();
+      Assert.True(repository.IsDisposed);
+      Assert.True(repository.Handles[0].IsDisposed);
+
+      Assert.Null(new LicenseBundleProvider(new[] { new NeverLicenseProvider() }, _Properties, "bundle").GetLicense());
     }
   }
 }
