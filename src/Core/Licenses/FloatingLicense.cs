@@ -22,7 +22,7 @@ namespace Zenlelio.WELVIREL.PiWeb.LicensingClient.Core.Licenses
       if (properties == null)
         throw new ArgumentNullException(nameof(properties));
 
-      _OptionRepository = optionRepository ?? throw new ArgumentNullException(nameof(optionRepository));
+      _OptionRepository = optionRepository;
 
       Licensee = properties.Licensee;
       ExpirationDate = properties.ExpirationDate;
