@@ -18,8 +18,8 @@ namespace Zenlelio.WELVIREL.PiWeb.LicensingClient.Core
       if (license.ExpirationDate == null)
         return false;
 
-      TimeSpan timeSpan = license.ExpirationDate.Value - DateTimeOffset.Now;
-      return timeSpan.TotalDays < 0;
+      TimeSpan timeSpace = license.ExpirationDate.Value - DateTimeOffset.Now;
+      return timeSpace.TotalDays < 0;
     }
 
     /// <summary>
@@ -34,8 +34,8 @@ namespace Zenlelio.WELVIREL.PiWeb.LicensingClient.Core
       if (license.ExpirationDate == null)
         return false;
 
-      TimeSpan timeSpan = license.ExpirationDate.Value - DateTimeOffset.Now;
-      return timeSpan.TotalDays < 14;
+      TimeSpan timeSpace = license.ExpirationDate.Value - DateTimeOffset.Now;
+      return timeSpace.TotalDays < 14;
     }
 
     /// <summary>
@@ -48,8 +48,8 @@ namespace Zenlelio.WELVIREL.PiWeb.LicensingClient.Core
       if (license.ExpirationDate == null)
         return double.PositiveInfinity;
 
-      TimeSpan timeSpan = license.ExpirationDate.Value - DateTimeOffset.Now;
-      return timeSpan.Days;
+      TimeSpan timeSpace = license.ExpirationDate.Value - DateTimeOffset.Now;
+      return timeSpace.Days;
     }
 
     /// <summary>
