@@ -90,12 +90,13 @@ namespace Zenlelio.WELVIREL.PiWeb.LicensingClient.Infrastructure.Assembly
 
                 var excludedLicenses = (string[])excludedLicensesProperty.GetGetMethod().Invoke(instance, null);
                 var dateTime = (DateTime?)expirationDateProperty.GetGetMethod().Invoke(instance, null);
+                var expirationDate = dateTime.HasValue ? (DateTimeOffset?)dateTime : null;
 
                 var builder = new ExcludedOptionsLicenceBuilder
                 {
                   Licensee = (string)licenseeProperty.GetGetMethod().Invoke(instance, null) ?? "",
                   LicenseSource = licenseAssembly.Location,
-                  ExpirationDate = dateTime,
+                  ExpirationDate = expirationDate,
                   LicenseeImage = (byte[])licenseeImageProperty.GetGetMethod().Invoke(instance, null)
                 };
                 builder.ExcludedLicenseOptions.UnionWith(excludedLicenses ?? new string[0]);
